@@ -19,6 +19,7 @@ public class GameTests {
 	}
 
 	static Transform Find(string name) => GameObject.Find(name).transform;
+	static Renderer Mesh(string dino) => Find(dino).Find("Armature").Find("Cube").renderer;
 	static Vector3 Player => Find("Player").position;
 	static string Labels => string.Join(" | ", GUILayout.labels);
 
@@ -84,14 +85,14 @@ public class GameTests {
 	[Fact]
 	public void HazardKillsThenRespawnsAtMarker() {
 		Play(3, "0", "9", "8", "7");
-		Assert.True(Find("dino02").Find("Armature").Find("Cube").renderer.enabled);
-		Assert.False(Find("dino01").Find("Armature").Find("Cube").renderer.enabled);
+		Assert.True(Mesh("dino02").enabled);
+		Assert.False(Mesh("dino01").enabled);
 		Assert.Equal("die", GameObject.Find("dino02").animation.playing);
 		Play(36, "");
 		Assert.Equal(-8, Player.x, 2);
 		Play(1, "");
 		Assert.Equal(new Vector3(0, 1, 0), Player);
-		Assert.True(Find("dino01").Find("Armature").Find("Cube").renderer.enabled);
+		Assert.True(Mesh("dino01").enabled);
 	}
 
 	[Fact]
