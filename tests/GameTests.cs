@@ -139,6 +139,9 @@ public class GameTests {
 		Play(1, "10");
 		Assert.Equal(0, Player.x, 1);
 		Assert.Equal("Time: 0:00 | Record: 0:01", Labels);
+		Play(3, "0", "9", "8", "7");
+		Play(40, "");
+		Assert.Equal(0, Player.x, 1);
 	}
 
 	[Fact]

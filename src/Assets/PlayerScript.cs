@@ -112,6 +112,7 @@ public class PlayerScript : MonoBehaviour {
 	void FixedUpdate () {
 		if(allowCount == false && Input.GetButton("1") && Input.GetButton("0")){
 			this.transform.position = startPos;
+			checkpointIndicator.transform.position = startPos - Vector3.up;
 			allowCount = true;
 			seconds = 0;
 			minutes = 0;
