@@ -179,20 +179,20 @@ public class PlayerScript : MonoBehaviour {
 		
 		Vector3 rayOrigin = this.transform.position;
 		Ray theRay = new Ray(rayOrigin , new Vector3(xMove , yMove , 0));
-		RaycastHit rKey = new RaycastHit();
+		RaycastHit hit = new RaycastHit();
 		float theDist = (new Vector3(xMove , yMove , 0)).magnitude;
-		if(Physics.Raycast(theRay , out rKey , theDist + 0.05f)){
-			if(rKey.collider.gameObject.layer == 0){
+		if(Physics.Raycast(theRay , out hit , theDist + 0.05f)){
+			if(hit.collider.gameObject.layer == 0){
 				Vector3 moveAmt = new Vector3(xMove , yMove , 0);
 				moveAmt.Normalize();
-				this.transform.position = theRay.origin + moveAmt * (rKey.distance - 1);
+				this.transform.position = theRay.origin + moveAmt * (hit.distance - 1);
 				xMove = 0;
 				yMove = 0;
-			} else if(rKey.collider.gameObject.layer == 8){
-				checkpointIndicator.transform.position = rKey.collider.gameObject.transform.position - 0.5f * Vector3.up * rKey.collider.gameObject.transform.localScale.y;
-				currentCheckpoint = rKey.collider.gameObject;
+			} else if(hit.collider.gameObject.layer == 8){
+				checkpointIndicator.transform.position = hit.collider.gameObject.transform.position - 0.5f * Vector3.up * hit.collider.gameObject.transform.localScale.y;
+				currentCheckpoint = hit.collider.gameObject;
 				
-				if(rKey.collider.gameObject.name == "CheckpointFinal"){
+				if(hit.collider.gameObject.name == "CheckpointFinal"){
 					if(counting == true){
 						if(recordMins > minutes){
 							recordSecs = seconds;
@@ -208,7 +208,7 @@ public class PlayerScript : MonoBehaviour {
 					allowCount = false;
 					counting = false;
 				}
-			} else if(rKey.collider.gameObject.layer == 9){
+			} else if(hit.collider.gameObject.layer == 9){
 				dead = true;
 				deadCount = 40;
 				dinoDeadModel.animation["die"].time = 0;
@@ -221,24 +221,24 @@ public class PlayerScript : MonoBehaviour {
 		this.transform.position += new Vector3(xMove , yMove , 0);
 		
 		theRay = new Ray(this.transform.position , -Vector3.right);
-		rKey = new RaycastHit();
-		if(Physics.Raycast(theRay , out rKey , 0.5f) && rKey.collider.gameObject.layer == 0){
-			this.transform.position = new Vector3(rKey.point.x + 0.5f , this.transform.position.y , 0);
+		hit = new RaycastHit();
+		if(Physics.Raycast(theRay , out hit , 0.5f) && hit.collider.gameObject.layer == 0){
+			this.transform.position = new Vector3(hit.point.x + 0.5f , this.transform.position.y , 0);
 			xMove *= -0.5f;
 		}
 		
 		theRay = new Ray(this.transform.position , Vector3.right);
-		rKey = new RaycastHit();
-		if(Physics.Raycast(theRay , out rKey , 0.5f) && rKey.collider.gameObject.layer == 0){
-			this.transform.position = new Vector3(rKey.point.x - 0.5f , this.transform.position.y , 0);
+		hit = new RaycastHit();
+		if(Physics.Raycast(theRay , out hit , 0.5f) && hit.collider.gameObject.layer == 0){
+			this.transform.position = new Vector3(hit.point.x - 0.5f , this.transform.position.y , 0);
 			xMove *= -0.5f;
 		}
 		
 		theRay = new Ray(this.transform.position , -Vector3.up);
-		rKey = new RaycastHit();
-		if(Physics.Raycast(theRay , out rKey , 1.05f) && rKey.collider.gameObject.layer == 0 && yMove <= 0){
+		hit = new RaycastHit();
+		if(Physics.Raycast(theRay , out hit , 1.05f) && hit.collider.gameObject.layer == 0 && yMove <= 0){
 			airTime = 0;
-			this.transform.position = new Vector3(this.transform.position.x , rKey.point.y + 1.0f , 0);
+			this.transform.position = new Vector3(this.transform.position.x , hit.point.y + 1.0f , 0);
 			if(yMove < -0.5f){
 				dinoModel.animation.Play("rise");
 			}
@@ -277,9 +277,9 @@ public class PlayerScript : MonoBehaviour {
 		}
 		
 		theRay = new Ray(this.transform.position , -Vector3.up);
-		rKey = new RaycastHit();
-		if(Physics.Raycast(theRay , out rKey , 1.1f) && rKey.collider.gameObject.layer == 0){
-			dinoModel.transform.rotation = Quaternion.LookRotation(rKey.normal , new Vector3(1 , 0 , 0));
+		hit = new RaycastHit();
+		if(Physics.Raycast(theRay , out hit , 1.1f) && hit.collider.gameObject.layer == 0){
+			dinoModel.transform.rotation = Quaternion.LookRotation(hit.normal , new Vector3(1 , 0 , 0));
 			if(goingRight == true){
 				dinoModel.transform.Rotate(-90 , 90 , 90);
 			} else {
