@@ -279,7 +279,7 @@ public class PlayerScript : MonoBehaviour {
 		theRay = new Ray(this.transform.position , -Vector3.up);
 		hit = new RaycastHit();
 		if(Physics.Raycast(theRay , out hit , 1.1f) && hit.collider.gameObject.layer == 0){
-			dinoModel.transform.rotation = Quaternion.LookRotation(hit.normal , new Vector3(1 , 0 , 0));
+			dinoModel.transform.rotation = Quaternion.LookRotation(hit.normal , Vector3.right);
 			if(goingRight == true){
 				dinoModel.transform.Rotate(-90 , 90 , 90);
 			} else {
